@@ -47,6 +47,11 @@ public class GameTests
         return GameObject.Find(name).GetComponent<Text>().text;
     }
 
+    static Image ImageOf(string name)
+    {
+        return GameObject.Find(name).GetComponent<Image>();
+    }
+
     static string[] Ticks()
     {
         return Engine.Active().Where(g => g.name.EndsWith(" tick") && g.GetComponent<Image>().enabled).Select(g => g.name).ToArray();
@@ -92,21 +97,28 @@ public class GameTests
     [Fact]
     public void CharacterSelectIgnoresLockedEntriesAndKeepsOneTick()
     {
-        foreach (string unlocked in new[] { "squirrel", "elephant", "dog", "cat" })
+        string[] unlocked = { "squirrel", "elephant", "dog", "cat" };
+        foreach (string entry in unlocked)
         {
-            PlayerPrefs.SetInt(unlocked + "unlocked", 1);
+            PlayerPrefs.SetInt(entry + "unlocked", 1);
         }
         Program.Open(1);
-        Assert.True(GameObject.Find("teddy locked").GetComponent<Image>().enabled && Shown("teddybutton"));
-        Assert.False(GameObject.Find("cat locked").GetComponent<Image>().enabled || Shown("catbutton"));
-        Assert.Equal("UNLOCKED", Label("cat text"));
+        Assert.True(ImageOf("teddy locked").enabled && Shown("teddybutton"));
+        foreach (string entry in unlocked)
+        {
+            Assert.False(ImageOf(entry + " locked").enabled || Shown(entry + "button"));
+            Assert.Equal("UNLOCKED", Label(entry + " text"));
+        }
         Run("click SelectTeddy");
         Assert.Empty(Ticks());
         Assert.Equal(0, PlayerPrefs.GetInt("activeteddy"));
-        foreach (string entry in new[] { "Elephant", "Dog", "Cat", "Squirrel", "Free" })
+        string[] entries = { "Elephant", "Dog", "Cat", "Squirrel", "Free", "Teddy" };
+        foreach (string entry in entries.SkipLast(1))
         {
+            entries.ToList().ForEach(e => ImageOf(e.ToLower() + " tick").enabled = true);
             Run("click Select" + entry);
             Assert.Equal(new[] { entry.ToLower() + " tick" }, Ticks());
+            Assert.Equal(1, entries.Sum(e => PlayerPrefs.GetInt("active" + e.ToLower())));
         }
     }
 
@@ -116,13 +128,13 @@ public class GameTests
         Program.Open(1);
         Run("click SelectTiger");
         Assert.Equal("characters", Scene);
-        Assert.False(GameObject.Find("tiger tick").GetComponent<Image>().enabled);
+        Assert.False(ImageOf("tiger tick").enabled);
         PlayerPrefs.SetInt("tigerunlocked", 1);
         PlayerPrefs.SetInt("activewolf", 1);
         Run("click SelectTiger");
         Assert.Equal("menu", Scene);
         Program.Open(1);
-        Assert.True(GameObject.Find("tiger tick").GetComponent<Image>().enabled);
+        Assert.True(ImageOf("tiger tick").enabled);
     }
 
     [Fact]
@@ -192,14 +204,17 @@ public class GameTests
         Assert.False(Shown("axe") || Shown("sword"));
         Run("touch sword", "tap 300 400", "tap 300 400");
         Assert.Equal(2, Count("sword plays sword"));
+        Run("click Set_Axe");
+        Assert.True(Shown("axe") && !Shown("sword"));
     }
 
     [Fact]
     public void TheSpearFliesDuringAHopAndIsRemoved()
     {
         Program.Open(2);
-        Run("touch spear", "hold 300 100 0.3");
+        Run("touch spear", "click Set_arrow", "tap 300 400", "click Set_spear", "hold 300 100 0.1");
         Assert.Equal(0, Copies("spear"));
+        Run("wait 0.3");
         Run("hold 300 400 0.2");
         Assert.Equal(1, Copies("spear"));
         Run("wait 1");
