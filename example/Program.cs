@@ -71,10 +71,11 @@ public static class Program
                     Frames(Frame);
                     break;
                 case "touch":
-                    GameObject target = GameObject.Find(words.Length > 2 ? words[2] : "player");
+                    string touched = words.Length > 2 ? words[2] : "player";
+                    GameObject target = GameObject.Find(touched);
                     if (!target)
                     {
-                        return "no object named " + (words.Length > 2 ? words[2] : "player");
+                        return "no object named " + touched;
                     }
                     GameObject other = new GameObject(words[1]) { tag = words[1] };
                     Collision2D contact = new Collision2D { gameObject = other };
