@@ -58,7 +58,7 @@ public class AdsManager : MonoBehaviour
     }
     public void HideBanner()
     {
-        bannerView.Destroy();
+        bannerView.Hide();
 
     }
     public void ShowBanner()

@@ -54,6 +54,7 @@ public class player_controller : MonoBehaviour
     Vector2 new_pos;
     public GameObject revive;
     private int totalCoins;
+    private int restoredCoins = 0;
     int isAdshown;
     public bool gameOver = false;
     public bool adsinsertitial = false;
@@ -86,6 +87,7 @@ public class player_controller : MonoBehaviour
         // starts fresh.
         if (PlayerPrefs.GetInt("revived") == 1) {
             this.coins = PlayerPrefs.GetInt("gameCoins");
+            restoredCoins = coins;
             score = PlayerPrefs.GetInt("curscore");
             PlayerPrefs.SetInt("revived", 0);
             PlayerPrefs.SetInt("isadshown", 1);
@@ -172,7 +174,7 @@ public class player_controller : MonoBehaviour
             if (!isCoinSaved)
             {
                 PlayerPrefs.SetInt("gameCoins", coins);
-                totalCoins = coins + PlayerPrefs.GetInt("totalCoins");
+                totalCoins = coins - restoredCoins + PlayerPrefs.GetInt("totalCoins");
                 PlayerPrefs.SetInt("totalCoins", totalCoins);
                 isCoinSaved = true;
             }
@@ -211,9 +213,10 @@ public class player_controller : MonoBehaviour
         scoreText.text = "score: " + score.ToString();
 
         // Brings timeScale back up after slow motion. With slowdownLength 2 it rises 0.5 per real
-        // second, so 0.05 reaches 1 in about 1.9 s.
+        // second, so 0.05 reaches 1 in about 1.9 s. The physics step follows it back to 0.02 s.
         Time.timeScale += (1f / slowdownLength) * Time.unscaledDeltaTime;
         Time.timeScale = Mathf.Clamp(Time.timeScale, 0f, 1f);
+        Time.fixedDeltaTime = Time.timeScale * .02f;
         
         if (!gameOver)
 

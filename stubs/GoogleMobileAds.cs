@@ -1,5 +1,5 @@
 // Stand-in for Google's mobile ads plug-in (GoogleMobileAds.Api), which can't be had here: no ad is
-// fetched or shown; each call prints what it does.
+// fetched or shown; each call prints what it does, and a destroyed banner shows no more.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -28,6 +28,7 @@ namespace GoogleMobileAds.Api
     public class BannerView
     {
         readonly string adUnitId;
+        bool destroyed;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
@@ -41,11 +42,20 @@ namespace GoogleMobileAds.Api
 
         public void Show()
         {
-            Console.WriteLine("banner shown");
+            if (!destroyed)
+            {
+                Console.WriteLine("banner shown");
+            }
+        }
+
+        public void Hide()
+        {
+            Console.WriteLine("banner hidden");
         }
 
         public void Destroy()
         {
+            destroyed = true;
             Console.WriteLine("banner destroyed");
         }
     }

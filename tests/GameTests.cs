@@ -280,6 +280,7 @@ public class GameTests
         Assert.True(Time.timeScale < 1f);
         Run("wait 0.5");
         Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(0.02f, Time.fixedDeltaTime);
     }
 
     [Fact]
@@ -298,6 +299,7 @@ public class GameTests
         Run("touch enemy");
         Assert.False(Shown("revive") || Shown("noThanx"));
         Assert.True(Shown("panel 1") && Shown("panel 2"));
+        Assert.Equal(1, PlayerPrefs.GetInt("totalCoins"));
     }
 
     [Fact]
@@ -327,10 +329,12 @@ public class GameTests
     }
 
     [Fact]
-    public void TheBannerGoesWhenTheLevelStartsAndTheInterstitialIsLoadedAgain()
+    public void TheBannerHidesWhenTheLevelStartsAndTheInterstitialIsLoadedAgain()
     {
         Program.Open(2);
-        Assert.Matches("banner loaded.*\\s+banner destroyed", log.ToString());
+        Assert.Matches("banner loaded.*\\s+banner hidden", log.ToString());
+        AdsManager.instance.ShowBanner();
+        Assert.Equal(1, Count("banner shown"));
         Assert.Equal(1, Count("interstitial loaded"));
         Run("touch enemy", "wait 0.5");
         Assert.Equal(1, Count("interstitial shown"));
