@@ -496,15 +496,12 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Keeps its float parameters and plays no animation, so no state has a name.
+    /// Plays no animation, so its float parameters change nothing and no state has a name.
     /// </summary>
     public class Animator : Component
     {
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-
         public void SetFloat(string name, float value)
         {
-            floats[name] = value;
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
