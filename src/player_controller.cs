@@ -245,7 +245,7 @@ public class player_controller : MonoBehaviour
             
             // new_pos changes only when a hop starts. Each hop that starts further right than the
             // last counted position scores one point.
-            if ((double)new_pos.x > (double)last_pos.x && !gameOver)
+            if (new_pos.x > last_pos.x && !gameOver)
             {
                 score += 1;
                 audio.clip = tap;
