@@ -1,5 +1,5 @@
 // Stand-in for Google's mobile ads plug-in (GoogleMobileAds.Api), which can't be had here: no ad is
-// fetched or shown; each call prints what it does, and a destroyed banner shows no more.
+// fetched or shown; each call prints what it does.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -28,7 +28,6 @@ namespace GoogleMobileAds.Api
     public class BannerView
     {
         readonly string adUnitId;
-        bool destroyed;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
@@ -42,21 +41,12 @@ namespace GoogleMobileAds.Api
 
         public void Show()
         {
-            if (!destroyed)
-            {
-                Console.WriteLine("banner shown");
-            }
+            Console.WriteLine("banner shown");
         }
 
         public void Hide()
         {
             Console.WriteLine("banner hidden");
-        }
-
-        public void Destroy()
-        {
-            destroyed = true;
-            Console.WriteLine("banner destroyed");
         }
     }
 
